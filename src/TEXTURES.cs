@@ -269,8 +269,8 @@ namespace PesLib
         {
             //order bytes
             this.rawdata = rawdata;
-            byte[] sortedbytes = sortbytesback(rawdata);
             PixelFormat = pixelformat;
+            byte[] sortedbytes = sortbytesback(rawdata);
             Width = width;
             Height = height;
 

@@ -768,9 +768,10 @@ namespace PesLib
             // Now put the new player into the starting lineup first
             int iOrderNumber = teamPlayer.OrderNumber;
 
-            // Assumes at least 12 entries after removal. With 11 or fewer, this indexer fails
-            // because there is no bench player to promote.
-            TeamPlayer  emptyStartingPosition = (TeamPlayer)m_Roster[11];
+            // Runs after the removed starter has left the roster, so index 10 is the first bench
+            // player. Assumes at least 11 entries after removal. With 10 or fewer, this indexer
+            // fails because there is no bench player to promote.
+            TeamPlayer  emptyStartingPosition = (TeamPlayer)m_Roster[10];
 
             // The bench player takes over the removed starter's slot number. This only holds the
             // right order once SortRoster runs afterwards.

@@ -127,6 +127,7 @@ namespace PesLib
                 throw new System.IO.InvalidDataException("Part data lies outside the file.");
             br.BaseStream.Position = datastart;
             data = br.ReadBytes(datasize);
+            br.BaseStream.Position = retstart;
             apk = new APK(data);
         }
         public void updatefile()

@@ -43,26 +43,24 @@ namespace PesLib
             foreach(PStr item in grouplist)
             {
                 item.DataTableToDictionary();
+                item.nameoffset = position;
                 position += item.name.Length + 1;
             }
             position = allignposition(16, position);
 
+            // Each group's block holds its table and then its strings; string offsets count from
+            // the block's start, and lengths are bytes of UTF-8.
             foreach (PStr item in grouplist)
             {
                 item.Offset = position;
-                position += 8;
-                position += item.parts.Count * 12;
-            }
-            foreach (PStr item in grouplist)
-            {
-                int length = 0;
+                int length = 8 + item.parts.Count * 12;
                 foreach (KeyValuePair<int, strpart> entry in item.parts)
                 {
                     strpart value = entry.Value;
-                    length += value.str.Length + 1;
-
-                    value.cstrirnglength = value.str.Length+1;
-                    value.stringactuallength = value.str.Length;
+                    value.stringoffset = length;
+                    value.stringactuallength = Encoding.UTF8.GetByteCount(value.str);
+                    value.cstrirnglength = value.stringactuallength + 1;
+                    length += value.cstrirnglength;
                 }
                 item.Size = length;
                 
@@ -70,9 +68,50 @@ namespace PesLib
             }
         }
 
+        /// <summary>
+        /// Lays the file out at the offsets that updatefile works out, so run updatefile first.
+        /// </summary>
         public byte[] createfile()
         {
-            return new byte[1];
+            MemoryStream ms = new MemoryStream();
+            using (BinaryWriter bw = new BinaryWriter(ms))
+            {
+                if (grouplist.Count > 0)
+                    firstoffset = grouplist[0].Offset;
+                bw.Write(NumGroups);
+                bw.Write(firstoffset);
+                foreach (PStr item in grouplist)
+                {
+                    bw.Write(item.Offset);
+                    bw.Write(item.Size);
+                    bw.Write(item.nameoffset);
+                }
+                foreach (PStr item in grouplist)
+                {
+                    bw.BaseStream.Position = item.nameoffset;
+                    Tools.writeCStringn(bw, item.name.Length + 1, item.name);
+                }
+                foreach (PStr item in grouplist)
+                {
+                    bw.BaseStream.Position = item.Offset;
+                    bw.Write(item.parts.Count);
+                    bw.Write(item.parts.Count * 12);
+                    foreach (strpart value in item.parts.Values)
+                    {
+                        bw.Write(value.id);
+                        bw.Write((short)value.cstrirnglength);
+                        bw.Write((short)value.stringactuallength);
+                        bw.Write(value.stringoffset);
+                    }
+                    foreach (strpart value in item.parts.Values)
+                    {
+                        bw.BaseStream.Position = item.Offset + value.stringoffset;
+                        bw.Write(Encoding.UTF8.GetBytes(value.str));
+                        bw.Write((byte)0);
+                    }
+                }
+            }
+            return ms.ToArray();
         }
     }
 
