@@ -9,11 +9,11 @@ namespace PesLib
 	/// </summary>
 	public class IdArrayList : ArrayList
 	{
-		private Type m_Type;
-
+		/// <summary>
+		/// Lookups go by Id alone, so the element type is not kept.
+		/// </summary>
 		public IdArrayList(Type type)
 		{
-			m_Type = type;
 		}
 
 		/// <summary>

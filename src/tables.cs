@@ -64,7 +64,8 @@ namespace PesLib
         // A one-bit flag of the 32-bit word at offset.
         private field flag(string name, int offset, int shift)
         {
-            return new field(name, typeof(bool), record => ((number(record + offset, 4) >> shift) & (long)bitmask.bit1) != 0);
+            field packed = bits(name, offset, shift, bitmask.bit1);
+            return new field(name, typeof(bool), record => (long)packed.read(record) != 0);
         }
 
         private field text(string name, int offset, int width)

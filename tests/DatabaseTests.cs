@@ -12,7 +12,7 @@ namespace PesLib.Tests
         static Player PlayerNo(int id) { return (Player)PesEnviroment.Players.SearchId(id); }
         static Team TeamNo(int id) { return (Team)PesEnviroment.Teams.SearchId(id); }
         static Country CountryNo(int id) { return (Country)PesEnviroment.Countries.SearchId(id); }
-        static IEnumerable<int> Ids(IEnumerable<object> list) { return list.Cast<IdObject>().Select(o => o.Id); }
+        static IEnumerable<int> Ids(System.Collections.IEnumerable list) { return list.Cast<IdObject>().Select(o => o.Id); }
         static IEnumerable<int> Orders(Team team) { return team.Roster.Cast<TeamPlayer>().Select(t => t.OrderNumber); }
 
         [Fact]
@@ -103,12 +103,12 @@ namespace PesLib.Tests
             SampleDatabase.Load();
             PlayerList players = PesEnviroment.Players;
 
-            Assert.Equal(Enumerable.Range(1, 18), Ids(players.Filter(TeamNo(SampleDatabase.Rovers)).Cast<object>()));
-            Assert.Equal(new[] { 1, 22 }, Ids(players.Filter(CountryNo(SampleDatabase.Brazil)).Cast<object>()));
-            Assert.Equal(new[] { 2 }, Ids(players.Filter(new Role(ERole.Goalkeeper)).Cast<object>()));
+            Assert.Equal(Enumerable.Range(1, 18), Ids(players.Filter(TeamNo(SampleDatabase.Rovers))));
+            Assert.Equal(new[] { 1, 22 }, Ids(players.Filter(CountryNo(SampleDatabase.Brazil))));
+            Assert.Equal(new[] { 2 }, Ids(players.Filter(new Role(ERole.Goalkeeper))));
             // Player 22 plays only for a national team, so he counts as a free agent.
-            Assert.Equal(new[] { 21, 22 }, Ids(players.Filter(new FreeAgent()).Cast<object>()));
-            Assert.Equal(new[] { 21, 22 }, Ids(players.GetFreeAgent().Cast<object>()));
+            Assert.Equal(new[] { 21, 22 }, Ids(players.Filter(new FreeAgent())));
+            Assert.Equal(new[] { 21, 22 }, Ids(players.GetFreeAgent()));
             Assert.Same(players, players.Filter(null));
             Assert.True(PlayerNo(5).IsMultiClub());
             Assert.False(PlayerNo(1).IsMultiClub());
@@ -122,11 +122,11 @@ namespace PesLib.Tests
 
             Competition league = PesEnviroment.Comps.SearchLeague(50);
             Assert.Equal("Premier League", league.CompetitionName);
-            Assert.Equal(new[] { 100, 101 }, Ids(teams.Filter(league).Cast<object>()));
-            Assert.Equal(new[] { 100, 101 }, Ids(teams.Filter(CountryNo(SampleDatabase.England)).Cast<object>()));
+            Assert.Equal(new[] { 100, 101 }, Ids(teams.Filter(league)));
+            Assert.Equal(new[] { 100, 101 }, Ids(teams.Filter(CountryNo(SampleDatabase.England))));
             Assert.Equal(200, teams.SearchTeamByCountr(CountryNo(SampleDatabase.Brazil), false).Id);
             Assert.Equal(new[] { league }, PesEnviroment.Leagues.Cast<Competition>());
-            Assert.Equal(new[] { 60, 50, 70 }, Ids(PesEnviroment.Comps.Cast<object>()));
+            Assert.Equal(new[] { 60, 50, 70 }, Ids(PesEnviroment.Comps));
         }
 
         [Fact]
@@ -203,7 +203,7 @@ namespace PesLib.Tests
             var files = new List<Tuple<string, byte[]>> { Tuple.Create("BallCondition.bin", conditions) };
             BallConditionList list = new BallConditionList(new createdataset(files).getdataset());
 
-            Assert.Equal(new[] { 1, 3 }, Ids(list.Cast<object>()));
+            Assert.Equal(new[] { 1, 3 }, Ids(list));
             BallCondition condition = (BallCondition)list.SearchId(3);
             Assert.Equal(1u, condition.conditionOrder);
             Assert.Equal(new byte[] { 0x11, 0x22, 0x33, 0x44 }, condition.conditionarray);
@@ -216,7 +216,7 @@ namespace PesLib.Tests
             var files = new List<Tuple<string, byte[]>> { Tuple.Create("UniColor.bin", unicolor) };
             KitList kits = new KitList(new createdataset(files).getdataset());
 
-            Assert.Equal(new[] { 3, 4, 5 }, Ids(kits.Cast<object>()));
+            Assert.Equal(new[] { 3, 4, 5 }, Ids(kits));
             Assert.Equal(new[] { 4, 5, 5 }, kits.Cast<Kit>().Select(k => k.teamid));
         }
     }
