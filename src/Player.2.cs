@@ -1105,7 +1105,7 @@ namespace PesLib
 					x = 88;
 					x += ((double)m_AttackingProwess - 25) * 15;
 					x += ((double)m_BallControl - 25) * 19;
-					x += ((double)m_BallControl - 25) * 19;
+					x += ((double)m_Dribbling - 25) * 19;
 					x += ((double)m_LowPass - 25) * 9;
 					x += ((double)m_LoftedPass - 25) * 9;
 					x += ((double)m_Finishing - 25) * 14;

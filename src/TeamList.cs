@@ -140,7 +140,7 @@ namespace PesLib
 
                 // Do some error checks
                 if (home == null || away == null)
-                    return;
+                    continue;
 
                 // Fill in the next free derby for each, but do it in
                 // a way that picks whatever slot is open first.  Fill the
@@ -287,14 +287,14 @@ namespace PesLib
         }
 
         /// <summary>
-        /// Returns the first team in ID order whose country matches. The club flag is ignored, and
-        /// no match returns null.
+        /// Returns the first team in ID order whose country matches and that is a club when club is
+        /// true, a national team when it is false. No match returns null.
         /// </summary>
         public Team SearchTeamByCountr(Country country, Boolean club)
         {
             foreach (Team t in this)
             {
-                if (t.Country == country)
+                if (t.Country == country && t.IsNationalTeam != club)
                 {
                     return t;
                 }

@@ -125,6 +125,7 @@ namespace PesLib.Tests
             Assert.Equal(new[] { 100, 101 }, Ids(teams.Filter(league)));
             Assert.Equal(new[] { 100, 101 }, Ids(teams.Filter(CountryNo(SampleDatabase.England))));
             Assert.Equal(200, teams.SearchTeamByCountr(CountryNo(SampleDatabase.Brazil), false).Id);
+            Assert.Equal(250, teams.SearchTeamByCountr(CountryNo(SampleDatabase.Brazil), true).Id);
             Assert.Equal(new[] { league }, PesEnviroment.Leagues.Cast<Competition>());
             Assert.Equal(new[] { 60, 50, 70 }, Ids(PesEnviroment.Comps));
         }
@@ -137,7 +138,9 @@ namespace PesLib.Tests
 
             Assert.Equal(182, ze.Height);
             Assert.Equal(81, ze.overall);
-            Assert.Equal(80, ze.getoverall(ERole.Supporting_Striker));
+            // x = 88 + 60*15 + 55*19 (ball control) + 53*19 (dribbling) + 45*9 + 40*9 + 63*14 + 55*6
+            //   + 57*9 + 59*22 + 51*7 + 50*4 = 7385, then 7385 / 100 + 9 = 82; (75*40 + 82*60 + 50) / 100 = 79.
+            Assert.Equal(79, ze.getoverall(ERole.Supporting_Striker));
             Assert.Equal(new[] { ERole.Central_Forward }, ze.positions.m_preferredpositions.ToArray());
             Assert.Equal(new[] { ERole.Left_Wing_Forward, ERole.Supporting_Striker }, ze.positions.m_secondarypositions.ToArray());
 

@@ -51,12 +51,13 @@ namespace PesLib.Tests
     }
 
     /// <summary>
-    /// A small database: three teams (a licensed club, its B team, a national team), 22 players,
+    /// A small database: four teams (a licensed club, its B team, a national team and a club of its
+    /// country), 22 players,
     /// three competitions, two tactics, one kit set, boots, gloves and a ball.
     /// </summary>
     static class SampleDatabase
     {
-        public const int Rovers = 100, RoversB = 101, BrazilTeam = 200, England = 10, Brazil = 20;
+        public const int Rovers = 100, RoversB = 101, BrazilTeam = 200, BrazilClub = 250, England = 10, Brazil = 20;
 
         public static void Load()
         {
@@ -76,10 +77,12 @@ namespace PesLib.Tests
             add("Team", new Records(1400)
                 .Add().Num(8, 4, BrazilTeam).Num(20, 4, Brazil).Bits(24, 16, 1).Text(280, "Brazil").Text(868, "BRA")
                 .Add().Num(8, 4, Rovers).Num(4, 4, RoversB).Num(20, 4, England).Bits(24, 17, 1).Text(280, "Rovers")
-                .Add().Num(8, 4, RoversB).Num(12, 4, Rovers).Num(20, 4, England).Text(280, "Rovers B"));
+                .Add().Num(8, 4, RoversB).Num(12, 4, Rovers).Num(20, 4, England).Text(280, "Rovers B")
+                .Add().Num(8, 4, BrazilClub).Num(20, 4, Brazil).Text(280, "Santos"));
             add("TeamColor", new Records(16).Add().Num(0, 4, Rovers).Num(4, 1, 200).Num(5, 1, 10).Num(6, 1, 20)
                 .Num(7, 1, 255).Num(8, 1, 255).Num(9, 1, 255));
-            add("Derby", new Records(12).Add().Num(0, 4, Rovers).Num(4, 4, RoversB));
+            // The first derby names a team that is not in Team.bin.
+            add("Derby", new Records(12).Add().Num(0, 4, Rovers).Num(4, 4, 999).Add().Num(0, 4, Rovers).Num(4, 4, RoversB));
 
             // Player 1: a Brazilian centre forward, 182 cm, who can also play SS and LWF.
             var players = new Records(192)
