@@ -37,11 +37,12 @@ namespace PesLib
         }
         public void updatefile()
         {
-            parts[0].updatefile();
+            foreach (apkfile part in parts) part.updatefile();
         }
         /// <summary>
-        /// Writes the two header values, then delegates to parts[0]. That part seeks to its data
-        /// start, and bytes skipped by seeks in the MemoryStream come out zero.
+        /// Writes the two header values, then each part: its entry at offset 8 + 12 * its index, its
+        /// name and its data. A part whose datastart lies inside the data written before it moves
+        /// right after that data. Bytes skipped by seeks in the MemoryStream come out zero.
         /// </summary>
         public byte[] createfile()
         {
@@ -51,7 +52,14 @@ namespace PesLib
             {
                 bw.Write(partcount);
                 bw.Write(partindexstart);
-                parts[0].writeaphpart(bw);
+                int dataend = 0;
+                for (int count = 0; count < parts.Count; count++)
+                {
+                    bw.BaseStream.Position = 8 + 12 * count;
+                    parts[count].datastart = Math.Max(parts[count].datastart, dataend);
+                    parts[count].writeaphpart(bw);
+                    dataend = parts[count].datastart + parts[count].datasize;
+                }
 
             }
             returndata = msm.ToArray();
@@ -135,8 +143,8 @@ namespace PesLib
             apk.updatefile();
         }
         /// <summary>
-        /// The data is rewritten at its original datastart whatever its new size. Only datasize is
-        /// updated in the entry.
+        /// Writes the entry at the writer's position, the name at namestart and the data at
+        /// datastart. Only datasize is updated in the entry.
         /// </summary>
         public void writeaphpart(System.IO.BinaryWriter bw)
         {
@@ -145,6 +153,7 @@ namespace PesLib
             bw.Write(datastart);
             bw.Write(datasize);
             bw.Write(namestart);
+            bw.BaseStream.Position = namestart;
             Tools.writeCStringn(bw, name.Length + 1, name);
             bw.BaseStream.Position = datastart;
             bw.Write(newdata);
@@ -241,12 +250,17 @@ namespace PesLib
                 bw.BaseStream.Position = Header.Shape_offset;
                 foreach (SHAPE sh in shapeparts.shapelist)
                 {
-                    // Eight swapped values go at offset 0x34 of each shape's data, the same spot
-                    // updatefile fills in sh.data.
+                    // Eight swapped values go at offset 0x34 of each shape's data and the six
+                    // orders at 0x64, the same spots updatefile fills in sh.data.
                     bw.BaseStream.Position = sh.dataoffset + 0x034;
                     for (int count = 0; count < 8; count++)
                     {
                         bw.Write(Tools.SwapEndian(sh.shapearrays[count]));
+                    }
+                    bw.BaseStream.Position = sh.dataoffset + 0x064;
+                    for (int count = 0; count < 6; count++)
+                    {
+                        bw.Write(Tools.SwapEndian((Int16)sh.order[count]));
                     }
                 }
 
@@ -259,8 +273,9 @@ namespace PesLib
         }
         /// <summary>
         /// Pushes edited fields into the raw byte arrays, big-endian. Each UV record is texindex
-        /// followed by four UInt16 points. The points are cast unchecked, so 70000 is stored as
-        /// 4464. The fixed-size MemoryStream throws if a record is too short.
+        /// followed by four UInt16 points. The points are cast unchecked through int, so 70000 is
+        /// stored as 4464 and -20 as 0xFFEC, the bits it was read from. The fixed-size
+        /// MemoryStream throws if a record is too short.
         /// </summary>
         public void updatefile()
         {
@@ -273,10 +288,10 @@ namespace PesLib
                 using (System.IO.BinaryWriter bw = new System.IO.BinaryWriter(new System.IO.MemoryStream(uv.array)))
                 {
                     bw.Write(Tools.SwapEndian(uv.texindex));
-                    bw.Write(Tools.SwapEndian((UInt16)uv.uvpoints[0]));
-                    bw.Write(Tools.SwapEndian((UInt16)uv.uvpoints[1]));
-                    bw.Write(Tools.SwapEndian((UInt16)uv.uvpoints[2]));
-                    bw.Write(Tools.SwapEndian((UInt16)uv.uvpoints[3]));
+                    bw.Write(Tools.SwapEndian((UInt16)(int)uv.uvpoints[0]));
+                    bw.Write(Tools.SwapEndian((UInt16)(int)uv.uvpoints[1]));
+                    bw.Write(Tools.SwapEndian((UInt16)(int)uv.uvpoints[2]));
+                    bw.Write(Tools.SwapEndian((UInt16)(int)uv.uvpoints[3]));
                 }
             }
             foreach (SHAPE sh in shapeparts.shapelist)

@@ -48,9 +48,11 @@ namespace PesLib.Tests
             return new BigEndian().U32(t.Here).U32(packed.Length).Raw(packed).Bytes.ToArray();
         }
 
-        /// <summary>An APK with two textures, two UV maps, one shape and one C1D0B20B part.</summary>
-        static byte[] Apk()
+        /// <summary>An APK with two textures (or only the first), two UV maps, one shape and one
+        /// C1D0B20B part. The second UV map's second point reads negative.</summary>
+        static byte[] Apk(int textures)
         {
+            string[] textureNames = new[] { "kit_a", "kit_b" }.Take(textures).ToArray();
             var w = new BigEndian().Raw(Encoding.ASCII.GetBytes("TXP2")).U32(0).U32(0).U32(0);
             int header = w.Here;
             for (int i = 0; i < 23; i++) w.U32(0);
@@ -72,20 +74,20 @@ namespace PesLib.Tests
             w.Raw(shape.Bytes.ToArray());
 
             // Name tables: textures, UV maps, C1D0B20B parts, shapes.
-            foreach (var table in new[] { Tuple.Create(4, new[] { "kit_a", "kit_b" }), Tuple.Create(7, new[] { "uv_a", "uv_b" }),
+            foreach (var table in new[] { Tuple.Create(4, textureNames), Tuple.Create(7, new[] { "uv_a", "uv_b" }),
                 Tuple.Create(17, new[] { "c1" }), Tuple.Create(20, new[] { "shape" }) })
             {
                 field(table.Item1, w.Here);
                 w.U32(0x4E414D50).U32(0).U32(0).U32(0).U32(table.Item2.Length).U32(0).U32(0);
                 for (int i = 0; i < table.Item2.Length; i++) w.U32(0).U32(i).U32(names[table.Item2[i]]);
             }
-            field(2, 2);
+            field(2, textures);
             field(3, w.Here);
             int infos = w.Here;
-            w.U32(names["kit_a"]).U32(0).U32(0).U32(names["kit_b"]).U32(0).U32(0);
+            foreach (string name in textureNames) w.U32(names[name]).U32(0).U32(0);
             field(5, 2);
             field(6, w.Here);
-            w.U16(0).U16(1).U16(2).U16(3).U16(4).U16(1).U16(10).U16(20).U16(30).U16(40);
+            w.U16(0).U16(1).U16(2).U16(3).U16(4).U16(1).U16(10).U16(-20).U16(30).U16(40);
             field(15, 1);
             field(16, w.Here);
             w.U32(names["c1"]).U32(4).U32(c1Data);
@@ -93,7 +95,7 @@ namespace PesLib.Tests
             field(19, w.Here);
             w.U32(names["shape"]).U32(112).U32(shapeData);
 
-            foreach (byte[] data in new[] { TextureData(2, 2, ARGB, ArgbStored), TextureData(4, 4, DXT1, DxtStored) })
+            foreach (byte[] data in new[] { TextureData(2, 2, ARGB, ArgbStored), TextureData(4, 4, DXT1, DxtStored) }.Take(textures))
             {
                 w.Patch(infos + 4, data.Length);
                 w.Patch(infos + 8, w.Here);
@@ -103,7 +105,8 @@ namespace PesLib.Tests
             return w.Bytes.ToArray();
         }
 
-        /// <summary>The archive: part count, index start 8, 12-byte entries, names, then each part.</summary>
+        /// <summary>The archive: part count, index start 8, 12-byte entries, names, then each part.
+        /// The first part holds two textures, the others one.</summary>
         static byte[] Archive(params string[] partNames)
         {
             var ms = new MemoryStream();
@@ -114,7 +117,7 @@ namespace PesLib.Tests
                 int nameAt = 8 + 12 * partNames.Length, dataAt = 256;
                 for (int i = 0; i < partNames.Length; i++)
                 {
-                    byte[] apk = Apk();
+                    byte[] apk = Apk(i == 0 ? 2 : 1);
                     bw.Seek(8 + 12 * i, SeekOrigin.Begin);
                     bw.Write(dataAt);
                     bw.Write(apk.Length);
@@ -151,7 +154,7 @@ namespace PesLib.Tests
 
             UV uv = apk.uvmaps.uvs[1];
             Assert.Equal(new object[] { "uv_b", (ushort)1 }, new object[] { uv.name, uv.texindex });
-            Assert.Equal(new decimal[] { 10, 20, 30, 40 }, uv.uvpoints);
+            Assert.Equal(new decimal[] { 10, -20, 30, 40 }, uv.uvpoints);
             SHAPE shape = apk.shapeparts.shapelist[0];
             Assert.Equal("shape", shape.name);
             Assert.Equal(ShapeValues, shape.shapearrays);
@@ -167,7 +170,8 @@ namespace PesLib.Tests
             APKBIN archive = new APKBIN(Archive("a.apk", "b.apk"));
 
             Assert.Equal(new[] { "a.apk", "b.apk" }, archive.parts.Select(p => p.name));
-            Assert.All(archive.parts, p => Assert.Equal(DxtRaw, p.apk.textures.texlist[1].rawdata));
+            Assert.Equal(new[] { 2, 1 }, archive.parts.Select(p => p.apk.textures.texlist.Length));
+            Assert.All(archive.parts, p => Assert.Equal(ArgbRaw, p.apk.textures.texlist[0].rawdata));
         }
 
         [Fact]
@@ -194,25 +198,35 @@ namespace PesLib.Tests
         [Fact]
         public void APK_ImportsADdsAndRebuildsTheArchive()
         {
-            APKBIN archive = new APKBIN(Archive("kits.apk"));
+            APKBIN archive = new APKBIN(Archive("kits.apk", "more.apk"));
             APK apk = archive.parts[0].apk;
-            byte[] picture = Enumerable.Range(1, 16).Select(b => (byte)(b * 3)).ToArray();
+            byte[] picture = Enumerable.Range(1, 128).Select(b => (byte)(b * 3)).ToArray();
 
-            // A DXT1 picture of 8 by 4 replaces the ARGB texture of 2 by 2.
-            apk.textures.texlist[0].importdds(picture, 8, 4, DXT1);
-            apk.uvmaps.uvs[0].uvpoints[2] = 99;
+            // A DXT1 picture of 16 by 16, which hardly compresses, replaces the ARGB texture of 2 by
+            // 2, so part 0 grows past the start of part 1's data.
+            apk.textures.texlist[0].importdds(picture, 16, 16, DXT1);
             apk.shapeparts.shapelist[0].shapearrays[7] = 12.5f;
-            apk.updatefile();
-            APK again = new APKBIN(archive.createfile()).parts[0].apk;
+            apk.shapeparts.shapelist[0].order[5] = 60;
+            // The UV point is part 1's, and reaches its bytes through APKBIN.updatefile alone.
+            archive.parts[1].apk.uvmaps.uvs[0].uvpoints[2] = 99;
+            archive.updatefile();
+            byte[] rebuilt = archive.createfile();
+            Assert.True(new APKBIN().isapkfile(rebuilt));
+            APKBIN read = new APKBIN(rebuilt);
+            Assert.Equal(new[] { "kits.apk", "more.apk" }, read.parts.Select(p => p.name));
+            APK again = read.parts[0].apk;
 
             TEXTURES imported = again.textures.texlist[0];
-            Assert.Equal(new object[] { "kit_a", 8, 4, DXT1, "dxt1" },
+            Assert.Equal(new object[] { "kit_a", 16, 16, DXT1, "dxt1" },
                 new object[] { imported.texturename, imported.Width, imported.Height, imported.PixelFormat, imported.pformat });
             Assert.Equal(picture, imported.rawdata);
             Assert.Equal(DxtRaw, again.textures.texlist[1].rawdata);
-            Assert.Equal(new decimal[] { 1, 2, 99, 4 }, again.uvmaps.uvs[0].uvpoints);
             Assert.Equal(12.5f, again.shapeparts.shapelist[0].shapearrays[7]);
+            Assert.Equal(new[] { 1, 2, 3, 4, 5, 60 }, again.shapeparts.shapelist[0].order);
             Assert.Equal("uv_b", again.uvmaps.uvs[1].name);
+            Assert.Equal(new decimal[] { 10, -20, 30, 40 }, again.uvmaps.uvs[1].uvpoints);
+            Assert.Equal(ArgbRaw, read.parts[1].apk.textures.texlist[0].rawdata);
+            Assert.Equal(new decimal[] { 1, 2, 99, 4 }, read.parts[1].apk.uvmaps.uvs[0].uvpoints);
         }
     }
 }
