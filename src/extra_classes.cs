@@ -144,7 +144,8 @@ namespace PesLib
         }
         /// <summary>
         /// Writes the entry at the writer's position, the name at namestart and the data at
-        /// datastart. Only datasize is updated in the entry.
+        /// datastart. datasize is set from the rewritten data; datastart is written as it stands,
+        /// which createfile first moves, where needed, past the data written before it.
         /// </summary>
         public void writeaphpart(System.IO.BinaryWriter bw)
         {
