@@ -116,7 +116,7 @@ namespace PesLib
         }
 
 
-        public BallConditionList() : base(typeof(Player))
+        public BallConditionList() : base(typeof(BallCondition))
         {
         }
 

@@ -28,6 +28,7 @@ namespace PesLib
 		/// <param name="pesdataset">Dataset where the info is stored</param>
         public TacticList(DataSet pesdataset): base(typeof(Tactic))
         {
+            this.s_RoleList = new RoleList(pesdataset);
             Load(pesdataset);
         }
 
@@ -58,8 +59,8 @@ namespace PesLib
                 Tactic f = new Tactic(r);
 
                 
-                // Needs s_RoleList to be set; the parameterless dataset constructor leaves it
-                // null, and that fails here.
+                // Needs s_RoleList to be set; the dataset-only constructor loads it from the same
+                // dataset.
                 RoleList tmpList = new RoleList(f.TacticID,this.s_RoleList);
                 
                 // Takes 33 roles in row order, 11 for each of the three lineups: roles 0-10 go to

@@ -85,6 +85,7 @@ namespace PesLib.Tests
             Assert.All(lineups.SelectMany(l => l.Cast<Role>()), r => Assert.Equal(1, r.TacticID));
             Assert.Equal(new[] { 0, 1, 2 }, lineups.Select(l => ((Role)l[10]).FormationIndex));
             Assert.Equal(ERole.Left_Midfielder, ((Role)roversB.tactic_0.Lineups1[3]).PositionRole);
+            Assert.Equal(ERole.Left_Midfielder, ((Role)((Tactic)new TacticList(PesEnviroment.pesdataset)[1]).Lineups1[3]).PositionRole);
 
             Competition league = (Competition)PesEnviroment.Comps.SearchId(50);
             Competition worldCup = (Competition)PesEnviroment.Comps.SearchId(70);
