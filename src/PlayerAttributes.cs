@@ -1092,7 +1092,7 @@ namespace PesLib
 					// before the cast. For example, 81 and 82 give 81.
 					x += ((double)((m_PhysicalContact + m_BodyControl) / 2) - 25) * 9;
 					x += ((double)m_Jump - 25) * 3;
-					// Lines 1066 to 1068 together multiply x by 1374389535 / 2^37 and then floor
+					// The next three lines together multiply x by 1374389535 / 2^37 and then floor
 					// it. That factor is a hair above 0.01, so a sum of 8800 becomes 88. The same
 					// three steps close every role branch below, so change them together or the
 					// roles stop agreeing.
@@ -1260,37 +1260,37 @@ namespace PesLib
 			// z sums every ability once. Pairs and triples of related abilities are averaged and
 			// floored first, so each group counts as a single ability.
 			double z = 0;
-			z += (double)m_AttackingProwess;
-			z += (double)m_BallControl;
-			z += (double)m_Dribbling;
-			z += (double)m_LowPass;
-			z += (double)m_LoftedPass;
-			z += (double)m_Finishing;
-			z += (double)m_PlaceKicking;
-			z += (double)m_Swerve;
-			z += (double)m_Header;
-			z += (double)m_DefensiveProwess;
-			z += (double)m_BallWinning;
-			z += (double)m_KickingPower;
-			z += (double)m_Speed;
-			z += (double)m_ExplosivePower;
+			z += m_AttackingProwess;
+			z += m_BallControl;
+			z += m_Dribbling;
+			z += m_LowPass;
+			z += m_LoftedPass;
+			z += m_Finishing;
+			z += m_PlaceKicking;
+			z += m_Swerve;
+			z += m_Header;
+			z += m_DefensiveProwess;
+			z += m_BallWinning;
+			z += m_KickingPower;
+			z += m_Speed;
+			z += m_ExplosivePower;
 			z += System.Math.Floor(((double)m_PhysicalContact + m_BodyControl) / 2);
-			z += (double)m_Jump;
-			z += (double)m_Stamina;
+			z += m_Jump;
+			z += m_Stamina;
 			z += System.Math.Floor(((double)m_Goalkeeping + m_Coverage) / 2);
-			z += System.Math.Floor(((double)m_Catching  + (double)m_Clearing + (double)m_Reflexes) / 3);
+			z += System.Math.Floor(((double)m_Catching + m_Clearing + m_Reflexes) / 3);
 			z *= 100;
 			// y is a floored value derived only from the attribute total z and does not depend on
 			// role. The constants are applied in double arithmetic, so the result can differ by
 			// one from an integer version near a boundary.
 			double y =
 			System.Math.Floor((((z - z * 2938661835 / System.Math.Pow(2, 32)) / 2 + z * 2938661835 / System.Math.Pow(2, 32)) / 16 + 50) * 1374389535 / System.Math.Pow(2, 32)/32);
-			// w is just mapping[(int)y - 40], because y cancels out. mapping holds 60 entries, so
-			// y must lie between 40 and 99. Any other y throws IndexOutOfRangeException, and that
-			// happens even for the goalkeeper branch, which never uses w.
-			double w = y + (mapping[(int)y - 40] - y);
+			// mapping holds 60 entries, so y must lie between 40 and 99. Any other y throws
+			// IndexOutOfRangeException, and that happens even for the goalkeeper branch, which
+			// never uses w.
+			double w = mapping[(int)y - 40];
 			if(role != ERole.Goalkeeper)
-				return (int)(System.Math.Floor((((w * 4 + w) * 8) + (x * 16 - x) * 4 + 50) * 1374389535 / System.Math.Pow(2, 32)/32));
+				return (int)(System.Math.Floor((w * 40 + x * 60 + 50) * 1374389535 / System.Math.Pow(2, 32)/32));
 			else
 				return (int)(x);
 		}
