@@ -109,15 +109,15 @@ namespace PesLib
         }
         public static Int16 SwapEndian(Int16 x)
         {
-            // highbyte takes the low byte, which moves to the top: 0x1234 becomes 0x3412.
-            byte highbyte = (byte)(x & 0xff);
-            return (Int16)(((x & 0xff00) >> 8) + highbyte * 256);
+            // The low byte moves to the top: 0x1234 becomes 0x3412.
+            byte lowbyte = (byte)(x & 0xff);
+            return (Int16)(((x & 0xff00) >> 8) + lowbyte * 256);
         }
 
         public static UInt16 SwapEndian(UInt16 x)
         {
-            byte highbyte = (byte)(x & 0xff);
-            return (UInt16)(((x & 0xff00) >> 8) + highbyte * (UInt16)256);
+            byte lowbyte = (byte)(x & 0xff);
+            return (UInt16)(((x & 0xff00) >> 8) + lowbyte * 256);
         }
 
         /// <summary>
@@ -125,7 +125,7 @@ namespace PesLib
         /// reverses the order: 0x11223344 becomes 0x44332211. Only the low byte of x is used after
         /// each shift, so sign extension from negative input never reaches the result.
         /// </summary>
-        public static Int32 SwapEndian(Int32 x)  /* pow(2,32)-1  4294967295 UInt32        Int32      2147483647 */
+        public static Int32 SwapEndian(Int32 x)
         {
             Int32 b1 = x & 0xff;
             x >>= 8;
