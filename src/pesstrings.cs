@@ -13,7 +13,7 @@ namespace PesLib
 
         public int allignposition(int allignto, int position)
         {
-            return (int)((Math.Ceiling(((double)position / (double)allignto)) * (double)allignto));
+            return (int)(Math.Ceiling((double)position / allignto) * allignto);
         }
 
         public pesstring(byte[] array)
@@ -25,11 +25,11 @@ namespace PesLib
                 grouplist = new List<PStr>();
                 for (int i = 0; i < NumGroups; i++)
                 {
-                    PStr derp = new PStr(br);
-                    derp.readparts();
-                    derp.ToDataTable();
+                    PStr group = new PStr(br);
+                    group.readparts();
+                    group.ToDataTable();
 
-                    grouplist.Add(derp);
+                    grouplist.Add(group);
                 }
             }            
         }
@@ -133,7 +133,7 @@ namespace PesLib
             {
                 DataRow row = table.NewRow();
                 row["id"] = entry.Key;
-                row["String"] = entry.Value.str.ToString();
+                row["String"] = entry.Value.str;
                 table.Rows.Add(row);
             }
             
@@ -183,8 +183,8 @@ namespace PesLib
                 int tablelength = br.ReadInt32();
                 for (int i = 0; i < numofparts; i++)
                 {
-                    strpart derp = new strpart(br);
-                    parts.Add(derp.id,derp);
+                    strpart part = new strpart(br);
+                    parts.Add(part.id,part);
                     
                 }
             }
