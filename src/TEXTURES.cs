@@ -48,7 +48,7 @@ namespace PesLib
                 uint compressedlength = Tools.SwapEndian(br.ReadUInt32());
                 byte[] compresseddata = br.ReadBytes((int)compressedlength);
                 uncompresseddata = new byte[uncompressedlength];
-                //uncompressedding
+                //uncompress
                 lzss.unlzss(compresseddata, compresseddata.Length, uncompresseddata, uncompresseddata.Length);
             }
         }
@@ -169,7 +169,7 @@ namespace PesLib
             //opens file
             using (BinaryWriter bw = new BinaryWriter(new FileStream(filename, FileMode.Create, FileAccess.Write)))
             {
-                //write derp
+                //write the DDS magic
                 bw.Write((uint)0x20534444);
                 writeheader(bw);
                 bw.Write(rawdata);
@@ -182,20 +182,20 @@ namespace PesLib
             {
                 case 0x11221015:
                     //DDS_HEADER
-                    bw.Write((int)0x7c);//dwSize                
-                    bw.Write((int)0x0000100f);//dwFlags
+                    bw.Write(0x7c);//dwSize                
+                    bw.Write(0x0000100f);//dwFlags
                     bw.Write(Height);//dwheight                   
                     bw.Write(Width);//dwWidth
-                    bw.Write((int)((Width * 32 + 7) / 8));//dwPitchOrLinearSize
+                    bw.Write((Width * 32 + 7) / 8);//dwPitchOrLinearSize
                     bw.Write(0);//dwDepth
-                    bw.Write((int)1);//dwMipMapCount
+                    bw.Write(1);//dwMipMapCount
                     WriteZeros(bw, 44);//dwReserved1[11]
 
                     //DDS_PIXELFORMAT
-                    bw.Write((int)32);//dwSize
-                    bw.Write((int)0x00000041);//dwFlags
+                    bw.Write(32);//dwSize
+                    bw.Write(0x00000041);//dwFlags
                     WriteZeros(bw, 4);//dwFourCC[0]                  
-                    bw.Write((int)32);//dwRGBBitCount
+                    bw.Write(32);//dwRGBBitCount
                     //RED MASK
                     bw.Write((Byte)0x00);
                     bw.Write((Byte)0x00);
@@ -217,43 +217,43 @@ namespace PesLib
                     bw.Write((Byte)0x00);
                     bw.Write((Byte)0xff);
                     //dwSurfaceFlags
-                    bw.Write((int)0x00001000);
+                    bw.Write(0x00001000);
                     WriteZeros(bw, 16);
                     break;
                 case 0x11221016:
-                    bw.Write((int)0x7c);//dwSize 
-                    bw.Write((int)0x00021007);//dwFlags
+                    bw.Write(0x7c);//dwSize 
+                    bw.Write(0x00021007);//dwFlags
                     bw.Write(Height);//dwheight
                     bw.Write(Width);//dwWidth
                     bw.Write(rawdata.Length);//dwPitchOrLinearSize
                     bw.Write(0);//dwDepth
-                    bw.Write((int)1);//dwMipMapCount
+                    bw.Write(1);//dwMipMapCount
                     WriteZeros(bw, 44);//dwReserved1[11]
 
                     //DDS_PIXELFORMAT
-                    bw.Write((int)32);//dwSize
-                    bw.Write((int)0x00000004);
-                    bw.Write((int)0x31545844);
+                    bw.Write(32);//dwSize
+                    bw.Write(0x00000004);
+                    bw.Write(0x31545844);
                     WriteZeros(bw, 20);
-                    bw.Write((int)0x00401008);
+                    bw.Write(0x00401008);
                     WriteZeros(bw, 16);
                     break;
                 case 0x1122101A:
-                    bw.Write((int)0x7c);//dwSize 
-                    bw.Write((int)0x000A1007);//dwFlags
+                    bw.Write(0x7c);//dwSize 
+                    bw.Write(0x000A1007);//dwFlags
                     bw.Write(Height);//dwheight
                     bw.Write(Width);//dwWidth
                     bw.Write(rawdata.Length);//dwPitchOrLinearSize
                     bw.Write(0);//dwDepth
-                    bw.Write((int)1);//dwMipMapCount
+                    bw.Write(1);//dwMipMapCount
                     WriteZeros(bw, 44);//dwReserved1[11]
 
 
-                    bw.Write((int)32);//dwSize
-                    bw.Write((int)0x00000004);
-                    bw.Write((int)0x35545844);
+                    bw.Write(32);//dwSize
+                    bw.Write(0x00000004);
+                    bw.Write(0x35545844);
                     WriteZeros(bw, 20);
-                    bw.Write((int)0x00001000);
+                    bw.Write(0x00001000);
                     WriteZeros(bw, 16); 
                     break;
             }
