@@ -681,11 +681,11 @@ namespace PesLib
         public void RemoveTeamPlayer(Player player)
         {
             // If the player is not on this roster, nothing is removed and no roles change.
-            TeamPlayer newplayers = m_Roster.SearchTeamPlayer(player);
+            TeamPlayer teamPlayer = m_Roster.SearchTeamPlayer(player);
 
-            if (newplayers != null)
+            if (teamPlayer != null)
             {
-                RemoveTeamPlayer(newplayers);
+                RemoveTeamPlayer(teamPlayer);
             }
 
         }

@@ -197,24 +197,24 @@ namespace PesLib
                 newplayer.PlayFor(newteam);
 
                 // Now link up the team to the player
-                TeamPlayer newPlayer = new TeamPlayer(r, newplayer, newteam);
+                TeamPlayer teamPlayer = new TeamPlayer(r, newplayer, newteam);
 
                 // Link over the special duties
-                if (newPlayer.Captain)
+                if (teamPlayer.Captain)
                     newteam.PlayerCaptain = newplayer;
-                if (newPlayer.LeftCornerTaker)
+                if (teamPlayer.LeftCornerTaker)
                     newteam.PlayerLeftCorner = newplayer;
-                if (newPlayer.RightCornerTaker)
+                if (teamPlayer.RightCornerTaker)
                     newteam.PlayerRightCorner = newplayer;
-                if (newPlayer.LongFKTaker)
+                if (teamPlayer.LongFKTaker)
                     newteam.PlayerLongKick = newplayer;
-                if (newPlayer.ShortFKTaker)
+                if (teamPlayer.ShortFKTaker)
                     newteam.PlayerFreeKick = newplayer;
-                if (newPlayer.PKTaker)
+                if (teamPlayer.PKTaker)
                     newteam.PlayerPenalty = newplayer;
 
                 // Finally, put the player into the team.
-                ((Team)newteam).Roster.Add(newPlayer);
+                newteam.Roster.Add(teamPlayer);
             }
         }
         //Connect teams to tacticslist.
