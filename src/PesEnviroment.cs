@@ -1,5 +1,4 @@
 using System;
-using PesLib;
 using System.Data;
 
 namespace PesLib
@@ -103,29 +102,29 @@ namespace PesLib
         /// </summary>
         public static void LoadLists()
         {
-            EPesObjects epesi = EPesObjects.PesAdboard;
-            epesi |= EPesObjects.PesBall;
-            epesi |= EPesObjects.PesColor;
-            epesi |= EPesObjects.PesCountry;
-            epesi |= EPesObjects.PesTactics;
-            epesi |= EPesObjects.PesGrass;
-            epesi |= EPesObjects.PesJerseyFont;
-            epesi |= EPesObjects.PesKit;
-            epesi |= EPesObjects.PesLeague;
-            epesi |= EPesObjects.PesNet;
-            epesi |= EPesObjects.PesPlayer;
-            epesi |= EPesObjects.PesReferee;
-            epesi |= EPesObjects.PesRole;
-            epesi |= EPesObjects.PesShoes;
-            epesi |= EPesObjects.PesShortsFont;
-            epesi |= EPesObjects.PesSponsor;
-            epesi |= EPesObjects.PesStadium;
-            epesi |= EPesObjects.PesTeam;
-            epesi |= EPesObjects.PesTournament;
-            epesi |= EPesObjects.PesReward;
-            epesi |= EPesObjects.PesMowingPattern;
-            epesi |= EPesObjects.PesWeather;
-            LoadLists(epesi);
+            EPesObjects pesObjects = EPesObjects.PesAdboard;
+            pesObjects |= EPesObjects.PesBall;
+            pesObjects |= EPesObjects.PesColor;
+            pesObjects |= EPesObjects.PesCountry;
+            pesObjects |= EPesObjects.PesTactics;
+            pesObjects |= EPesObjects.PesGrass;
+            pesObjects |= EPesObjects.PesJerseyFont;
+            pesObjects |= EPesObjects.PesKit;
+            pesObjects |= EPesObjects.PesLeague;
+            pesObjects |= EPesObjects.PesNet;
+            pesObjects |= EPesObjects.PesPlayer;
+            pesObjects |= EPesObjects.PesReferee;
+            pesObjects |= EPesObjects.PesRole;
+            pesObjects |= EPesObjects.PesShoes;
+            pesObjects |= EPesObjects.PesShortsFont;
+            pesObjects |= EPesObjects.PesSponsor;
+            pesObjects |= EPesObjects.PesStadium;
+            pesObjects |= EPesObjects.PesTeam;
+            pesObjects |= EPesObjects.PesTournament;
+            pesObjects |= EPesObjects.PesReward;
+            pesObjects |= EPesObjects.PesMowingPattern;
+            pesObjects |= EPesObjects.PesWeather;
+            LoadLists(pesObjects);
         }
 
         /// <summary>

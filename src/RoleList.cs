@@ -140,23 +140,21 @@ namespace PesLib
         /// </summary>
         public override string ToString()
         {
-            string returner = String.Empty;
-
             switch (this.RoleId)
             {
-                case ERole.Goalkeeper: return returner + "Goalkeeper";
-                case ERole.Right_Back: return returner + "Right Back";
-                case ERole.Central_Back: return returner + "Central Back";
-                case ERole.Left_Back: return returner + "Left Back";
-                case ERole.Defensive_Midfielder: return returner + "Defensive Midfielder";
-                case ERole.Right_Midfielder: return returner + "Right Midfielder";
-                case ERole.Central_Midfielder: return returner + "Central Midfielder";
-                case ERole.Left_Midfielder: return returner + "Left Midfielder";
-                case ERole.Attacking_Midfielder: return returner + "Advanced Midfielder";
-                case ERole.Central_Forward: return returner + "Central Forward";
-                case ERole.Left_Wing_Forward: return returner + "Left Wing Forward";
-                case ERole.Right_Wing_Forwards: return returner + "Right Wing Forward";
-                case ERole.Supporting_Striker: return returner + "Supporting Striker";
+                case ERole.Goalkeeper: return "Goalkeeper";
+                case ERole.Right_Back: return "Right Back";
+                case ERole.Central_Back: return "Central Back";
+                case ERole.Left_Back: return "Left Back";
+                case ERole.Defensive_Midfielder: return "Defensive Midfielder";
+                case ERole.Right_Midfielder: return "Right Midfielder";
+                case ERole.Central_Midfielder: return "Central Midfielder";
+                case ERole.Left_Midfielder: return "Left Midfielder";
+                case ERole.Attacking_Midfielder: return "Advanced Midfielder";
+                case ERole.Central_Forward: return "Central Forward";
+                case ERole.Left_Wing_Forward: return "Left Wing Forward";
+                case ERole.Right_Wing_Forwards: return "Right Wing Forward";
+                case ERole.Supporting_Striker: return "Supporting Striker";
                 default: return(String.Empty);
             }
 

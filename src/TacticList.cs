@@ -71,7 +71,7 @@ namespace PesLib
                 for (int j = 0; j < 3; j++)
                 {
                     RoleList rlist = new RoleList();
-                    for (int xxx = 0; xxx < 11; xxx++)
+                    for (int slot = 0; slot < 11; slot++)
                     {
                         rlist.Add(tmpList[pos]);
                         pos++;
