@@ -20,7 +20,7 @@ namespace PesLib
 
         public void Load(DataSet PesDataset)
         {
-            DataTable t = (DataTable)PesDataset.Tables["UniColor"];
+            DataTable t = PesDataset.Tables["UniColor"];
             Load(t);
             
         }

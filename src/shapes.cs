@@ -59,7 +59,7 @@ namespace PesLib
             count = 100;
             for (int i = 0; i < 6; i++)
             {
-                order[i] = (int)Tools.SwapEndian(BitConverter.ToInt16(this.data, count));
+                order[i] = Tools.SwapEndian(BitConverter.ToInt16(this.data, count));
                 count += 2;
             }
         }

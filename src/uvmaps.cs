@@ -47,7 +47,7 @@ namespace PesLib
             int count = 2;
             for (int i = 0; i < 4; i++)
             {
-                uvpoints[i] = (decimal)Tools.SwapEndian(BitConverter.ToInt16(this.array, count));
+                uvpoints[i] = Tools.SwapEndian(BitConverter.ToInt16(this.array, count));
                 count += 2;
             }
         }
