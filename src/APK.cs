@@ -30,8 +30,8 @@ namespace PesLib
                 parts = new List<apkfile>();
                 for (int count = 0; count < partcount; count++)
                 {
-                    apkfile app = new apkfile(br);
-                    parts.Add(app);
+                    apkfile part = new apkfile(br);
+                    parts.Add(part);
                 }
             }
         }
@@ -81,8 +81,8 @@ namespace PesLib
                 parts = new List<apkfile>();
                 for (int count = 0; count < partcount; count++)
                 {
-                    apkfile app = new apkfile();
-                    return app.checkapkfile(br);
+                    apkfile part = new apkfile();
+                    return part.checkapkfile(br);
                 }
             }
             return false;
@@ -226,16 +226,16 @@ namespace PesLib
                 // big-endian. For example, a table at 0x100 gives length at 0x104 and offset at
                 // 0x108, then 0x110 and 0x114 for the second texture.
                 uint texoffset = Header.TextureInfosOffset + 4;
-                long texdatata = bw.BaseStream.Position;
+                long texdataoffset = bw.BaseStream.Position;
                 foreach (TEXTURES tx in textures.texlist)
                 {
-                    bw.BaseStream.Position = texdatata;
+                    bw.BaseStream.Position = texdataoffset;
                     // Records the new position on the texture object, so later writes use the
                     // rebuilt layout.
-                    tx.dataoffset = (uint)texdatata;
+                    tx.dataoffset = (uint)texdataoffset;
                     tx.datalength = (uint)tx.data.Length;
                     bw.Write(tx.data);
-                    texdatata = bw.BaseStream.Position;
+                    texdataoffset = bw.BaseStream.Position;
                     bw.BaseStream.Position = texoffset;
                     bw.Write(Tools.SwapEndian(tx.datalength));
                     bw.Write(Tools.SwapEndian(tx.dataoffset));
@@ -404,16 +404,16 @@ namespace PesLib
             for (int count = 0; count < partcount; count++)
             {
                 br.ReadUInt32();
-                int placer = (int)Tools.SwapEndian(br.ReadUInt32());
+                int index = (int)Tools.SwapEndian(br.ReadUInt32());
                 // An index of 2^31 or more turns negative after the int cast and is rejected.
                 // Entries may come in any order. A repeated index overwrites the earlier name, and
                 // slots never named stay null.
-                if (placer < 0 || placer >= partcount)
+                if (index < 0 || index >= partcount)
                     throw new System.IO.InvalidDataException("Name table index is out of range.");
-                nameoffsets[placer] = Tools.SwapEndian(br.ReadUInt32());
+                nameoffsets[index] = Tools.SwapEndian(br.ReadUInt32());
                 long ret = br.BaseStream.Position;
-                br.BaseStream.Position = nameoffsets[placer];
-                names[placer] = Tools.ReadNullString(br);
+                br.BaseStream.Position = nameoffsets[index];
+                names[index] = Tools.ReadNullString(br);
                 // Restores the position after reading the name so the next entry is read in
                 // sequence.
                 br.BaseStream.Position = ret;
